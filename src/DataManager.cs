@@ -103,9 +103,7 @@ public class DataManager : MonoBehaviour
 
             foreach (var questionFile in files)
             {
-                // Matches only a backslash separator, so the file is recognised only where
-                // Directory.GetFiles returns paths joined with '\'.
-                if (questionFile == quizDirectory + @"\settings.txt")
+                if (Path.GetFileName(questionFile) == "settings.txt")
                 {
                     StreamReader reader = new StreamReader(questionFile);
                     string file = reader.ReadToEnd();
@@ -153,7 +151,7 @@ public class DataManager : MonoBehaviour
                         }
                     }
                 }
-                else if (questionFile == quizDirectory + @"\questions.txt")
+                else if (Path.GetFileName(questionFile) == "questions.txt")
                 {
                     Question[] resultQuestions = AddQuestionsFromTextFile(questionFile);
 
@@ -203,8 +201,8 @@ public class DataManager : MonoBehaviour
             StreamReader reader = new StreamReader(path);
 
             string file = reader.ReadToEnd();
-            string[] lines = file.Split('\n');
-            // One entry per line, so a trailing newline adds a question with empty text.
+            // Empty lines, such as the one after a trailing newline, are skipped.
+            string[] lines = file.Split('\n', StringSplitOptions.RemoveEmptyEntries);
             Question[] resultQuestions = new Question[lines.Length];
 
             for (int i = 0; i < lines.Length; i++)
