@@ -141,11 +141,13 @@ public class QuizManager : MonoBehaviour
     }
     public void RemoveMistakeFromList()
     {
-        // Removes the first match in memory, but stored entries are not shifted; only the count
-        // goes down, so the stored list keeps its earliest entries.
+        // Removes the first match in memory, then stores the list as it is in memory.
         mistakeIDs.Remove(currentQuestionID);
-        PlayerPrefs.SetInt($"{currentQuizName}mistakeIDs_count",
-            PlayerPrefs.GetInt($"{currentQuizName}mistakeIDs_count") - 1);
+        PlayerPrefs.SetInt($"{currentQuizName}mistakeIDs_count", mistakeIDs.Count);
+        for (int i = 0; i < mistakeIDs.Count; i++)
+        {
+            PlayerPrefs.SetInt($"{currentQuizName}mistakeIDs_{i}", mistakeIDs[i]);
+        }
     }
 
     public void GetMistakes()

@@ -157,6 +157,7 @@ public class Type_Answer : QuizType
     {
         //set the score
         quizManager.score = 0;
+        quizManager.mistakesCount = 0;
         // -1 so Test mode steps to question 0 first; Practice and Fix_Mistakes overwrite it.
         quizManager.currentQuestionID = -1;
         quizManager.GetMistakes();
@@ -166,7 +167,9 @@ public class Type_Answer : QuizType
     public override void NewQuestion()
     {
         //every new question should ope with a hidden answer
-        uiManager.UpdateHighscore(quizManager.currentQuizName, quizManager.mistakeIDs.Count);
+        //only fix mistakes shows the mistakes left, the others refresh their own value
+        uiManager.UpdateHighscore(quizManager.currentQuizName,
+            quizManager.learningMode is Fix_Mistakes ? quizManager.mistakeIDs.Count : 0);
         uiManager.UpdateScore(quizManager.score);
         uiManager.HideAnswer();
 
@@ -181,8 +184,8 @@ public class Type_Answer : QuizType
         {
             if (quizManager.mistakeIDs.Count == 0)
             {
-                // The end screen is shown, but the code below still reads currentQuestionID.
                 uiManager.ShowEndGameScreen(quizManager.score, quizManager.learningMode, 0);
+                return;
             }
             else
             {
@@ -319,6 +322,7 @@ public class Answer_List : QuizType
     public override void StartQuiz()
     {
         //instantiate buttons in content with futile item prefabs
+        uiManager.ClearAnswerList();
         Debug.Log(quizManager.currentQuiz.questions.Length);
         foreach (Question question in quizManager.currentQuiz.questions)
         {

@@ -103,9 +103,12 @@ public class UIManager : MonoBehaviour
 
     public void ExitGame()
     {
-        // The current score is saved as a high score before the app quits. The learning mode
-        // decides whether it replaces the stored value.
-        UpdateHighscore(quizManager.currentQuizName, quizManager.score);
+        // The current score is saved as a high score before the app quits, once a learning mode
+        // is chosen. The learning mode decides whether it replaces the stored value.
+        if (quizManager.learningMode != null)
+        {
+            UpdateHighscore(quizManager.currentQuizName, quizManager.score);
+        }
         Application.Quit();
     }
 
@@ -277,6 +280,14 @@ public class UIManager : MonoBehaviour
         type_Answer_Image.SetActive(false);
         inputTextQuestion.rectTransform.sizeDelta = textLarge;
         inputTextQuestion.rectTransform.localPosition = textLargePosition;
+    }
+
+    public void ClearAnswerList()
+    {
+        foreach (Transform item in answerListScrollPanel.transform)
+        {
+            Destroy(item.gameObject);
+        }
     }
 
     public void InstantiateAnswerListItem(string question, string answer)

@@ -79,6 +79,14 @@ public class PlayTests : QuizTest
     }
 
     [Fact]
+    public void PracticeHighscoreIsNotRaisedByWrongAnswers()
+    {
+        string shown = Play("quiz French", "type 1", "mode 0", "answer x", "continue", "answer x", "continue",
+            "answer x", "continue", "answer x", "continue");
+        Assert.Contains("Highscore: Highscore: 0", shown);
+    }
+
+    [Fact]
     public void PracticeKeepsCaseInACaseSensitiveQuiz()
     {
         Assert.Contains("Correctness: wrong", Play("quiz Sensitive", "type 1", "mode 0", "answer chat"));
@@ -100,6 +108,16 @@ public class PlayTests : QuizTest
     }
 
     [Fact]
+    public void SecondTestCountsOnlyItsOwnMistakes()
+    {
+        Play("quiz French", "type 1", "mode 1", "answer x", "continue", "answer chien", "continue",
+            "answer maison", "continue");
+        string shown = Play("screen quizSelection", "quiz French", "type 1", "mode 1", "answer chat", "continue",
+            "answer chien", "continue", "answer maison", "continue");
+        Assert.Contains("Description: You got 3 out of 3 correct.", shown);
+    }
+
+    [Fact]
     public void FixMistakesAsksTheWrongAnswers()
     {
         Play("quiz French", "type 1", "mode 1", "answer chat", "continue", "answer wrong", "continue",
@@ -114,12 +132,38 @@ public class PlayTests : QuizTest
     }
 
     [Fact]
+    public void FixMistakesWithNoMistakesEnds()
+    {
+        Assert.Contains("Description: You fixed 0 mistakes.", Play("quiz French", "type 1", "mode 2"));
+    }
+
+    [Fact]
+    public void FixMistakesLeftPartWayKeepsTheOtherMistakes()
+    {
+        Play("quiz French", "type 1", "mode 1", "answer x", "continue", "answer x", "continue", "answer x",
+            "continue");
+        Assert.Contains("Question: cat", Play("screen quizSelection", "quiz French", "type 1", "mode 2"));
+        Assert.Contains("Question: dog", Play("screen quizSelection", "quiz French", "type 1", "mode 2"));
+        Assert.Contains("Question: house", Play("answer chien", "continue"));
+    }
+
+    [Fact]
     public void AnswerListShowsEachQuestionWithItsFirstAnswer()
     {
         string shown = Play("quiz French", "type 2");
         Assert.Contains("Question: dog", shown);
         Assert.Contains("Answer: chien", shown);
         Assert.Contains("Answer: maison", shown);
+    }
+
+    [Fact]
+    public void AnswerListShowsOnlyTheChosenQuizOnce()
+    {
+        Play("quiz French", "type 2", "screen quizSelection", "quiz French", "type 2");
+        string shown = Play("screen quizSelection", "quiz German", "type 2");
+        Assert.Contains("Answer: Katze", shown);
+        Assert.Single(shown.Split("Question: "), part => part.StartsWith("cat"));
+        Assert.DoesNotContain("dog", shown);
     }
 
     [Fact]
@@ -144,6 +188,13 @@ public class PlayTests : QuizTest
     public void ExitQuits()
     {
         Play("quiz French", "type 1", "mode 0", "exit");
+        Assert.True(Application.isQuitRequested);
+    }
+
+    [Fact]
+    public void ExitQuitsBeforeALearningModeIsChosen()
+    {
+        Play("exit");
         Assert.True(Application.isQuitRequested);
     }
 }
