@@ -20,11 +20,11 @@ public class QuizScene
         "screen NAME | back | scroll N | exit";
 
     public QuizManager quizManager { get; }
-    public UIManager uiManager { get; }
-    public SettingsManager settingsManager { get; }
     public Slider scrollSpeedSlider { get; }
     public ScrollRect[] scrollRects { get; }
 
+    readonly UIManager uiManager;
+    readonly SettingsManager settingsManager;
     readonly Dictionary<UIScreens, GameObject> screens = new Dictionary<UIScreens, GameObject>();
     readonly Dictionary<UIScreens, ShowScreen> screenButtons = new Dictionary<UIScreens, ShowScreen>();
     readonly GameObject quizList;
