@@ -17,9 +17,9 @@ public class Quiz
 
     /// <summary>
     /// Name of another quiz folder whose questions get appended to this one; the empty string means
-    /// no copy.
+    /// no copy, and stays when settings.txt has no third line.
     /// </summary>
-    public string copyFrom;
+    public string copyFrom = "";
 
     public Tag[] tags;
 
@@ -107,9 +107,10 @@ public class DataManager : MonoBehaviour
                 {
                     StreamReader reader = new StreamReader(questionFile);
                     string file = reader.ReadToEnd();
+                    reader.Close();
                     // Each line has the form "label;value", and only the part after the first ';'
-                    // is kept. Example: "inverted;true" gives "true".
-                    string[] lines = file.Split('\n');
+                    // is kept. Example: "inverted;true" gives "true". A trailing newline adds no line.
+                    string[] lines = file.TrimEnd().Split('\n');
 
                     string[] settings = new string[lines.Length];
 
@@ -239,7 +240,8 @@ public class DataManager : MonoBehaviour
     public Question[] AddQuestions(Question[] questions, Quiz quiz, bool clearArray = false)
     {
         //create questions list with the size of current questions plus questions that need to be added
-        Question[] currQuestions = quiz.questions;
+        // A quiz folder without questions.txt has no questions of its own.
+        Question[] currQuestions = quiz.questions ?? new Question[0];
         Question[] newQuestions = questions;
 
         if (clearArray)
@@ -252,9 +254,7 @@ public class DataManager : MonoBehaviour
             return quiz.questions;
         }
 
-        // quiz.questions must already be non-null here; a quiz folder without questions.txt leaves
-        // it null.
-        quiz.questions = new Question[quiz.questions.Length + questions.Length];
+        quiz.questions = new Question[currQuestions.Length + questions.Length];
 
         //add first part of array
         for (int i = 0; i < currQuestions.Length; i++)

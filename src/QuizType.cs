@@ -250,6 +250,13 @@ public class Type_Answer : QuizType
         var isCorrect = false;
         if (isSkipped)
         {
+            //a skipped question counts as a mistake in test and fix mistakes
+            if (!(quizManager.learningMode is Practice))
+            {
+                quizManager.mistakesCount += 1;
+                quizManager.AddMistakeToList();
+            }
+
             uiManager.ShowAnswer(Correctness.skipped, uiManager.inputTextInputField.text,
                 quizManager.currentQuiz.questions[quizManager.currentQuestionID].answers[0]);
         }

@@ -294,9 +294,7 @@ public class UIManager : MonoBehaviour
     {
         Debug.Log("answerlist item instantiated");
         GameObject prefabInstance = Instantiate(AnswerListObject, new Vector3(0, 0, 0), Quaternion.identity);
-        // SetParent is called without worldPositionStays false, so the item keeps its world
-        // position rather than taking the panel's layout position.
-        prefabInstance.transform.SetParent(answerListScrollPanel.transform);
+        prefabInstance.transform.SetParent(answerListScrollPanel.transform, false);
         // The answer list prefab must have its question text before its answer text in child
         // order, with at least two TMP_Text components.
         TMP_Text[] texts = prefabInstance.GetComponentsInChildren<TMP_Text>();

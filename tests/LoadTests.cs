@@ -10,7 +10,9 @@ public class LoadTests : QuizTest
         Application.streamingAssetsPath = Quizzes(
             ("Plain", "cat;chat\ndog; chien , toutou\n", "caseSensitive;true\ninverted;false\ncopyFrom;\ntags;french,dutch\n"),
             ("Inverted", "cat;chat\ndog;chien,toutou\n", "caseSensitive;false\ninverted;true\ncopyFrom;\ntags;french\n"),
-            ("Copy", "bird;oiseau\n", "caseSensitive;false\ninverted;false\ncopyFrom;Plain\ntags;english\n"));
+            ("Copy", "bird;oiseau\n", "caseSensitive;false\ninverted;false\ncopyFrom;Plain\ntags;english\n"),
+            ("TwoSettings", "cat;chat\n", "caseSensitive;false\ninverted;true\n"),
+            ("CopyOnly", null, "caseSensitive;false\ninverted;false\ncopyFrom;Plain\n"));
         GameObject gameObject = new GameObject("Data");
         DataManager data = gameObject.AddComponent<DataManager>();
 
@@ -31,5 +33,8 @@ public class LoadTests : QuizTest
         Quiz copy = data.quizzes["Copy"];
         Assert.Equal(new[] { "bird", "cat", "dog" }, copy.questions.Select(question => question.question));
         Assert.Equal(new[] { Tag.english }, copy.tags);
+
+        Assert.Equal("chat", Assert.Single(data.quizzes["TwoSettings"].questions).question);
+        Assert.Equal(new[] { "cat", "dog" }, data.quizzes["CopyOnly"].questions.Select(question => question.question));
     }
 }

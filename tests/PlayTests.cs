@@ -118,6 +118,17 @@ public class PlayTests : QuizTest
     }
 
     [Fact]
+    public void SkipCountsAsAMistakeInTestAndFixMistakes()
+    {
+        string shown = Play("quiz French", "type 1", "mode 1", "skip", "continue", "answer chien", "continue",
+            "answer maison", "continue");
+        Assert.Contains("Description: You got 2 out of 3 correct.", shown);
+        shown = Play("screen quizSelection", "quiz French", "type 1", "mode 2", "skip", "continue");
+        Assert.Contains("Question: cat", shown);
+        Assert.DoesNotContain("You fixed", shown);
+    }
+
+    [Fact]
     public void FixMistakesAsksTheWrongAnswers()
     {
         Play("quiz French", "type 1", "mode 1", "answer chat", "continue", "answer wrong", "continue",

@@ -20,8 +20,8 @@ public abstract class QuizTest
     }
 
     /// <summary>
-    /// Writes Quizzes/&lt;name&gt;/questions.txt and settings.txt for each quiz and returns the
-    /// folder that holds Quizzes/.
+    /// Writes Quizzes/&lt;name&gt;/questions.txt (unless null) and settings.txt for each quiz and
+    /// returns the folder that holds Quizzes/.
     /// </summary>
     protected static string Quizzes(params (string name, string questions, string settings)[] quizzes)
     {
@@ -29,7 +29,8 @@ public abstract class QuizTest
         foreach (var quiz in quizzes)
         {
             string folder = Directory.CreateDirectory(Path.Combine(root, "Quizzes", quiz.name)).FullName;
-            File.WriteAllText(Path.Combine(folder, "questions.txt"), quiz.questions);
+            if (quiz.questions != null)
+                File.WriteAllText(Path.Combine(folder, "questions.txt"), quiz.questions);
             File.WriteAllText(Path.Combine(folder, "settings.txt"), quiz.settings);
         }
 
