@@ -195,11 +195,9 @@ public class DataManager : MonoBehaviour
     /// </summary>
     private Question[] AddQuestionsFromTextFile(string filepath)
     {
-        string path = filepath;
-
-        if (File.Exists(path))
+        if (File.Exists(filepath))
         {
-            StreamReader reader = new StreamReader(path);
+            StreamReader reader = new StreamReader(filepath);
 
             string file = reader.ReadToEnd();
             // Empty lines, such as the one after a trailing newline, are skipped.
@@ -242,14 +240,13 @@ public class DataManager : MonoBehaviour
         //create questions list with the size of current questions plus questions that need to be added
         // A quiz folder without questions.txt has no questions of its own.
         Question[] currQuestions = quiz.questions ?? new Question[0];
-        Question[] newQuestions = questions;
 
         if (clearArray)
         {
             quiz.questions = new Question[questions.Length];
-            for(int i = 0; i < newQuestions.Length; i++)
+            for(int i = 0; i < questions.Length; i++)
             {
-                quiz.questions[i] = newQuestions[i];
+                quiz.questions[i] = questions[i];
             }
             return quiz.questions;
         }
@@ -263,16 +260,16 @@ public class DataManager : MonoBehaviour
         }
 
         //add question and answers to array
-        for (int i = 0; i < newQuestions.Length; i++)
+        for (int i = 0; i < questions.Length; i++)
         {
-            quiz.questions[i + currQuestions.Length].question = newQuestions[i].question;
+            quiz.questions[i + currQuestions.Length].question = questions[i].question;
             // Answers are copied into a new array, so later changes to the source quiz's answer
             // arrays do not reach this quiz.
-            quiz.questions[i + currQuestions.Length].answers = new string[newQuestions[i].answers.Length];
+            quiz.questions[i + currQuestions.Length].answers = new string[questions[i].answers.Length];
 
-            for (int j = 0; j < newQuestions[i].answers.Length; j++) 
+            for (int j = 0; j < questions[i].answers.Length; j++) 
             {
-                quiz.questions[i + currQuestions.Length].answers[j] = newQuestions[i].answers[j];
+                quiz.questions[i + currQuestions.Length].answers[j] = questions[i].answers[j];
             }
         }
 
