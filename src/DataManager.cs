@@ -10,7 +10,10 @@ using UnityEngine;
 [Serializable]
 public class Quiz
 {
-    public Question[] questions;
+    /// <summary>
+    /// Empty until questions.txt or a copy fills it, so a folder without questions.txt has none.
+    /// </summary>
+    public Question[] questions = new Question[0];
 
     public bool isCaseSensitive;
     public bool isInverted;
@@ -238,8 +241,7 @@ public class DataManager : MonoBehaviour
     public Question[] AddQuestions(Question[] questions, Quiz quiz, bool clearArray = false)
     {
         //create questions list with the size of current questions plus questions that need to be added
-        // A quiz folder without questions.txt has no questions of its own.
-        Question[] currQuestions = quiz.questions ?? new Question[0];
+        Question[] currQuestions = quiz.questions;
 
         if (clearArray)
         {
@@ -251,7 +253,7 @@ public class DataManager : MonoBehaviour
             return quiz.questions;
         }
 
-        quiz.questions = new Question[currQuestions.Length + questions.Length];
+        quiz.questions = new Question[quiz.questions.Length + questions.Length];
 
         //add first part of array
         for (int i = 0; i < currQuestions.Length; i++)
